@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -12,6 +13,7 @@ using Npgsql;
 using Spire.Doc;
 using Spire.Doc.Documents;
 using Spire.Doc.Fields;
+using HorizontalAlignment = Spire.Doc.Documents.HorizontalAlignment;
 
 namespace NhaCungCapDuoc
 {
@@ -24,7 +26,7 @@ namespace NhaCungCapDuoc
         }
         void Init()
         {
-            dcDuoc.connectDB = new NpgsqlConnection("Host=duoc-server.example;Port=5432;Database=duoc;User Id=postgres;Password=<password>;");
+            dcDuoc.connectDB = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["duoc"].ConnectionString);
             Files = tb_file.getall();
             phulucpgs = tb_phuluc.getPhuluc();
             MessageBox.Show(phulucpgs.Count().ToString());
@@ -249,7 +251,7 @@ namespace NhaCungCapDuoc
                     MessageBox.Show("Tháng Năm sai!!!");
                     return;
                 }
-                var cw = Api115.Gethtml($"http://duoc-server.example:88/duoc/nghiemthu?thang={thang}&nam={nam}");
+                var cw = Api115.Gethtml($"{ConfigurationManager.AppSettings["api115"]}/nghiemthu?thang={thang}&nam={nam}");
                 var medicineinbills = JsonSerializer.Deserialize<List<cl_nghiemthu>>(cw);
                 MessageBox.Show(medicineinbills.Count().ToString());
                 OpenFileDialog choose = new OpenFileDialog();
@@ -305,7 +307,7 @@ namespace NhaCungCapDuoc
                             }
                             if(vitri == nghiemthuf.Count())
                             {
-                                string caugoci = $"http://duoc-server.example:88/duoc/traluyke?soquyetdinh={item.soquyetdinh.Split('|')[0]}&hieulucden={item.ngayhieuluc_to.ToString("yyyyMMdd")}&thang={thang}&nam={nam}";
+                                string caugoci = $"{ConfigurationManager.AppSettings["api115"]}/traluyke?soquyetdinh={item.soquyetdinh.Split('|')[0]}&hieulucden={item.ngayhieuluc_to.ToString("yyyyMMdd")}&thang={thang}&nam={nam}";
                                 var httemp = Api115.Gethtml(caugoci);
                                 var trutoloi_qoque = JsonSerializer.Deserialize<List<cl_nghiemthu>>(httemp);
                                 if (trutoloi_qoque.Any())
@@ -346,7 +348,7 @@ namespace NhaCungCapDuoc
                 var groupedList = medicineinbills.GroupBy(x => new { x.soquyetdinh, x.ngayquyetdinh, x.ngayhieuluc_from, x.ngayhieuluc_to }).Select(x => x.First());
                 foreach (var item in groupedList)
                 {
-                    var httemp = Api115.Gethtml($"http://duoc-server.example:88/duoc/traluyke?soquyetdinh={item.soquyetdinh}|%&hieulucden={item.ngayhieuluc_to.ToString("yyyyMMdd")}&thang={thang}&nam={nam}");
+                    var httemp = Api115.Gethtml($"{ConfigurationManager.AppSettings["api115"]}/traluyke?soquyetdinh={item.soquyetdinh}|%&hieulucden={item.ngayhieuluc_to.ToString("yyyyMMdd")}&thang={thang}&nam={nam}");
                     var listcon = JsonSerializer.Deserialize<List<cl_nghiemthu>>(httemp);
                     foreach (var itemcon in listcon)
                     {
@@ -426,7 +428,7 @@ namespace NhaCungCapDuoc
                             firstcandung.uyquyen = arr[2];
                         }
                     }
-                    using (NpgsqlConnection sqlcontext = new NpgsqlConnection("Host=his-server.example;Port=5432;Database=privetix;User Id=report_user;Password=<password>;Pooling=false"))
+                    using (NpgsqlConnection sqlcontext = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["privetix"].ConnectionString))
                     {
                         var sqltam = $"select sum(finish_soluong * medicine_gia) from tb_medicinebill bi, tb_medicinedata da where bi.medicinebillid = da.medicinebillid and medicine_nhacungcapid = {item.medicine_nhacungcapid} and dm_medicinebilltypeid = 7 and dm_medicinebillstatusid = 4 and quyetdinhtrungthau= @soquyetdinh and medicineinvoicedate >= '2024-06-01' and medicineinvoicedate < '{nam}-{thang}-01'";
                         try
