@@ -59,10 +59,10 @@ namespace NhaCungCapDuoc
                     switch (item.Key)
                     {
                         case "NameFile":
-                            name = itemrow.Cells[item.Value].StringCellValue.Replace(invalidChars, "-") + ".docx";
+                            name = Excel.getCellString(itemrow, item.Value).Replace(invalidChars, "-") + ".docx";
                             break;
                         case "mancc":
-                            mancc = itemrow.Cells[item.Value].StringCellValue;
+                            mancc = Excel.getCellString(itemrow, item.Value);
                             break;
 
                         default:

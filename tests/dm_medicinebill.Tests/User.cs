@@ -19,7 +19,7 @@ namespace NhaCungCapDuoc.Tests
     {
         readonly Timer timer = new Timer { Interval = 100 };
         readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
-        readonly HashSet<Form> answered = new HashSet<Form>();
+        readonly Dictionary<Form, int> ticksOpen = new Dictionary<Form, int>();
         public readonly List<string> Messages = new List<string>();
         public readonly Form1 Form;
 
@@ -63,10 +63,13 @@ namespace NhaCungCapDuoc.Tests
 
         void Answer()
         {
-            var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Form && f.Visible && !answered.Contains(f));
+            // answered once it has settled, as a user would: Mono's file dialog goes on reading its folder at first
+            var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Form && f.Visible);
             if (dialog == null)
                 return;
-            answered.Add(dialog);
+            ticksOpen[dialog] = ticksOpen.TryGetValue(dialog, out var ticks) ? ticks + 1 : 1;
+            if (ticksOpen[dialog] != 5)
+                return;
             var message = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             if (message != null)
             {
