@@ -6,7 +6,7 @@ set -eu
 cd "$(dirname "$0")"
 
 missing=""
-for package in mono-complete xvfb xauth postgresql; do
+for package in mono-complete xvfb xauth postgresql curl; do
     dpkg -s "$package" >/dev/null 2>&1 || missing="$missing $package"
 done
 if [ -n "$missing" ]; then
@@ -33,3 +33,5 @@ create_database privetix report_user stubs/Api115Service/privetix.sql
 dotnet build -v q stubs/Api115Service/Api115Service.csproj
 pkill -f Api115Service.exe || true
 nohup mono stubs/Api115Service/bin/Debug/net48/Api115Service.exe >/tmp/Api115Service.log 2>&1 &
+api115=$(sed -n 's/.*key="api115" value="\([^"]*\)".*/\1/p' src/dm_medicinebill/App.config)
+for _ in $(seq 30); do curl -sf "$api115/nghiemthu?thang=1&nam=2000" >/dev/null && break; sleep 1; done
