@@ -68,7 +68,7 @@ namespace NhaCungCapDuoc.Tests
             if (dialog == null)
                 return;
             ticksOpen[dialog] = ticksOpen.TryGetValue(dialog, out var ticks) ? ticks + 1 : 1;
-            if (ticksOpen[dialog] != 5)
+            if (ticksOpen[dialog] != 10)
                 return;
             var message = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             if (message != null)
