@@ -28,7 +28,7 @@ namespace NhaCungCapDuoc
 
                 input = input / 1000;
             }
-            var kq = chu.Replace("một mươi", "mười");
+            var kq = chu.Replace("mươi năm", "mươi lăm").Replace("một mươi", "mười");
             kq = kq + " đồng";
             kq = kq.Substring(1, 1).ToUpper() + kq.Substring(2);
 
@@ -50,7 +50,7 @@ namespace NhaCungCapDuoc
 
                 input = input / 1000;
             }
-            var kq = chu.Replace("một mươi", "mười").Replace("mươi một", "mươi mốt").Replace("mươi bốn", "mươi tư");
+            var kq = chu.Replace("mươi năm", "mươi lăm").Replace("một mươi", "mười").Replace("mươi một", "mươi mốt").Replace("mươi bốn", "mươi tư");
             kq = kq + " đồng";
             return kq.Substring(1, 1).ToUpper() + kq.Substring(2);
         }
@@ -64,6 +64,8 @@ namespace NhaCungCapDuoc
                 var chu = input % 10;
                 if (chu != 0)
                     chuso = soThuTu[chu] + sohauto[i] + chuso;
+                else if (i == 1 && chuso != "" && input > 9)
+                    chuso = " linh" + chuso;
                 input = input / 10;
             }
             return chuso;

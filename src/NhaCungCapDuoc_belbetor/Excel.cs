@@ -62,7 +62,7 @@ namespace NhaCungCapDuoc
             {
                 if (cells.ColumnIndex == index)
                 {
-                    switch (cells.CellType)
+                    switch (cells.CellType == CellType.Formula ? cells.CachedFormulaResultType : cells.CellType)
                     {
                         case CellType.Blank:
                             return "";
@@ -87,7 +87,7 @@ namespace NhaCungCapDuoc
             {
                 if (cells.ColumnIndex == index)
                 {
-                    switch (cells.CellType)
+                    switch (cells.CellType == CellType.Formula ? cells.CachedFormulaResultType : cells.CellType)
                     {
                         case CellType.Blank:
                             return 0;

@@ -40,6 +40,8 @@ namespace NhaCungCapDuoc
         XSSFWorkbook wbdsitem;
         private void button1_Click(object sender, EventArgs e)
         {
+            docs.Clear();
+            names.Clear();
 
             foreach (var item in keydictrieng)
             {
@@ -89,7 +91,7 @@ namespace NhaCungCapDuoc
         }
         Dictionary<string, int> keydictchung = new Dictionary<string, int>();
         Dictionary<string, string> keydictrieng = new Dictionary<string, string>();
-        ConcurrentBag<thuocthau> thuocs = new ConcurrentBag<thuocthau>();
+        List<thuocthau> thuocs = new List<thuocthau>();
         Document addtable(Document doc, string nc)
         {
             var list = thuocs.Where(x => x.manhathau == nc);
@@ -163,6 +165,8 @@ namespace NhaCungCapDuoc
 
             if (choose.ShowDialog() == DialogResult.OK)
             {
+                keydictchung.Clear();
+                keydictrieng.Clear();
                 using (FileStream fs = new FileStream(choose.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     xssfwb = new XSSFWorkbook(fs);
@@ -180,7 +184,7 @@ namespace NhaCungCapDuoc
                     foreach (var itemkey in rowkey.Cells)
                     {
                         if (!string.IsNullOrWhiteSpace(itemkey.StringCellValue))
-                            keydictrieng.Add(itemkey.StringCellValue, rowvalu.Cells[itemkey.ColumnIndex].StringCellValue);
+                            keydictrieng.Add(itemkey.StringCellValue, Excel.getCellString(rowvalu, itemkey.ColumnIndex));
                     }
                 }
             }
@@ -194,6 +198,7 @@ namespace NhaCungCapDuoc
 
             if (choose.ShowDialog() == DialogResult.OK)
             {
+                thuocs.Clear();
                 using (FileStream fs = new FileStream(choose.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     wbdsitem = new XSSFWorkbook(fs);
@@ -214,7 +219,7 @@ namespace NhaCungCapDuoc
                     var MA_NHA_THAU = Excel.getIndex(headerrow, "MA_NHA_THAU");
                     var DANG_BAO_CHE = Excel.getIndex(headerrow, "DANG_BAO_CHE");
                     
-                    System.Threading.Tasks.Parallel.For(8, sheet.LastRowNum + 1, (rowindex) =>
+                    for (int rowindex = 8; rowindex < sheet.LastRowNum + 1; rowindex++)
                     {
 
                         var itemrow = sheet.GetRow(rowindex);
@@ -236,7 +241,7 @@ namespace NhaCungCapDuoc
                             dangbaoche = Excel.getCellString(itemrow, DANG_BAO_CHE)
 
                         });
-                    });
+                    }
 
                 }
             }
@@ -260,6 +265,8 @@ namespace NhaCungCapDuoc
                 {
                     hndtemp.LoadFromFile(choose.FileName);
                 }
+                else
+                    return;
                 docs.Clear();
                 names.Clear();
                 List<cl_nghiemthu> nghiemthuf = new List<cl_nghiemthu>();
@@ -433,19 +440,20 @@ namespace NhaCungCapDuoc
                         var sqltam = $"select sum(finish_soluong * medicine_gia) from tb_medicinebill bi, tb_medicinedata da where bi.medicinebillid = da.medicinebillid and medicine_nhacungcapid = {item.medicine_nhacungcapid} and dm_medicinebilltypeid = 7 and dm_medicinebillstatusid = 4 and quyetdinhtrungthau= @soquyetdinh and medicineinvoicedate >= '2024-06-01' and medicineinvoicedate < '{nam}-{thang}-01'";
                         try
                         {
-                            var test = sqlcontext.Query<double>(sqltam, new { soquyetdinh = firstcandung.soquyetdinh });
+                            var test = sqlcontext.Query<double?>(sqltam, new { soquyetdinh = firstcandung.soquyetdinh });
                             if (test.Any())
                             {
-                                firstcandung.luyke = test.First();
+                                firstcandung.luyke = test.First() ?? 0;
                             }
                             else
                             {
                                 MessageBox.Show("dfgdfgdfg");
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            firstcandung.luyke = 0;
+                            MessageBox.Show(ex.Message);
+                            return;
                         }
                     }
                     var phulucbosung = phulucpgs.Where(x => x.quyetdinh == firstcandung.soquyetdinh && x.nhacungcapehcid == firstcandung.medicine_nhacungcapid);
@@ -540,7 +548,7 @@ namespace NhaCungCapDuoc
                             iteminbill.serviceunit,
                             iteminbill.finish_soluong.ToString(),
                             Monney.Amount(iteminbill.medicine_gia),
-                            Monney.Amount(iteminbill.soluong*iteminbill.medicine_gia),
+                            Monney.Amount(iteminbill.finish_soluong*iteminbill.medicine_gia),
                         };
                         for (int c = 0; c < Headertexts.Length; c++)
                         {
@@ -641,7 +649,7 @@ namespace NhaCungCapDuoc
                     text_cell1.CharacterFormat.FontSize = 14;
                     text_cell1.CharacterFormat.Bold = true;
                     cell1 = FRow.Cells[Headertexts.Length - 1].AddParagraph();
-                    text_cell1 = cell1.AppendText(Monney.Amount(filtergoc.Sum(x => x.soluong * x.medicine_gia)));
+                    text_cell1 = cell1.AppendText(Monney.Amount(filtergoc.Sum(x => x.finish_thanhtien)));
                     text_cell1.CharacterFormat.FontName = "Times New Roman";
                     text_cell1.CharacterFormat.FontSize = 14;
                     text_cell1.CharacterFormat.Bold = true;

@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Xunit;
 
@@ -35,7 +37,7 @@ namespace NhaCungCapDuoc.Tests
                 insert into tb_medicinedata (medicinebillid, medicineid, quyetdinhtrungthau, soluong, finish_soluong, medicine_gia) values
                     (900001, 900001, @Decision, 100, 100, 1000),
                     (900002, 900001, @Decision, 200, 200, 1000), (900002, 900002, @Decision || '|bổ sung|02', 50, 50, 2000),
-                    (900003, 900001, @Decision, 100, 100, 1000), (900004, 900002, @Decision || '|bổ sung|03', 30, 30, 2000),
+                    (900003, 900001, @Decision, 120, 100, 1000), (900004, 900002, @Decision || '|bổ sung|03', 30, 30, 2000),
                     (900005, 900002, @Decision, 99, 99, 2000), (900006, 900001, '9999/QĐ|bổ sung|01', 1, 1, 1000);", new { Decision });
             Db.Execute("duoc", @"insert into tb_phuluc (phuluctypeid, phuluctypeshow, quyetdinh, phulucso, ngayquyetdinh, nhacungcapehcid)
                 values (1, true, @Decision, 'PL-07', 20350215, 900001);
@@ -116,6 +118,31 @@ namespace NhaCungCapDuoc.Tests
                 Assert.Equal(new[] { "1", "Không tìm được qđ gốc 9999/QĐ|bổ sung|01 - hết hạn: 31/12/2035 - (900002)Công ty Dược B " }, user.Messages.Skip(1));
             }
             Assert.Equal(new[] { "template.docx" }, Directory.GetFiles(folder).Select(Path.GetFileName));
+            using (var user = Export("3", "2035"))
+            {
+                user.Click("button5"); // the template's dialog cancelled
+                Assert.Equal(new[] { "4" }, user.Messages.Skip(1));
+            }
+            // the HIS database refuses Form1's running-total query
+            var output = Directory.CreateDirectory(Path.Combine(folder, "out")).FullName;
+            var his = ConfigurationManager.ConnectionStrings["privetix"];
+            var readOnly = typeof(ConfigurationElement).GetField("readOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+            var connectionString = his.ConnectionString;
+            readOnly.SetValue(his, false);
+            his.ConnectionString = "Host=localhost;Port=1;Database=privetix;User Id=report_user;Password=report_user;Timeout=1";
+            try
+            {
+                using (var user = Export("3", "2035").ChooseFile(Template(folder)).ChooseFolder(output))
+                {
+                    user.Click("button5");
+                    Assert.Equal(3, user.Messages.Skip(1).Count());
+                }
+            }
+            finally
+            {
+                his.ConnectionString = connectionString;
+            }
+            Assert.Empty(Directory.GetFiles(output));
         }
 
         [Fact]
@@ -130,6 +157,10 @@ namespace NhaCungCapDuoc.Tests
             Assert.Equal("Ba trăm hai mươi tư nghìn đồng", Monney.AmountInWords(324000));
             Assert.Equal("Một tỷ hai triệu đồng", Monney.AmountInWords(1002000000));
             Assert.Equal(new[] { "1.500.000 đ", "Một triệu năm trăm nghìn đồng" }, Monney.chuyenChu(1500000));
+            Assert.Equal("Một trăm linh năm đồng", Monney.AmountInWords(105));
+            Assert.Equal("Một triệu một trăm linh năm nghìn hai mươi lăm đồng", Monney.AmountInWords(1105025));
+            Assert.Equal("Mười lăm đồng", Monney.AmountInWords(15));
+            Assert.Equal(new[] { "205.015 đ", "Hai trăm linh năm nghìn mười lăm đồng" }, Monney.chuyenChu(205015));
         }
     }
 }

@@ -24,27 +24,37 @@ namespace NhaCungCapDuoc.Tests
                 new[] { null, new object[] { "NameFile", "mancc", "{TEN_NCC}", "{DIA_CHI}" },
                     new object[] { "HĐ Công ty A/B", "NT01", "Công ty A", "Hà Nội" },
                     new object[] { null, "NT02", "Công ty C", 123 } },
-                new[] { null, new object[] { "{SO_HD}", "{NGAY}" }, new object[] { "12/2025/HĐ-BV", "01/12/2025" } });
+                new[] { null, new object[] { "{SO_HD}", "{GHI_CHU}", "{NGAY}" }, new object[] { "12/2025/HĐ-BV", null, "01/12/2025" } });
+            var otherSuppliers = Files.Workbook(folder, "other.xlsx",
+                new[] { null, new object[] { "NameFile", "mancc" }, new object[] { "HĐ Công ty C", "NT02" } },
+                new[] { null, new object[] { "{SO_HD}" }, new object[] { "13/2025/HĐ-BV" } });
             var output = Directory.CreateDirectory(Path.Combine(folder, "out")).FullName;
+            var otherOutput = Directory.CreateDirectory(Path.Combine(folder, "other")).FullName;
 
             using (var user = new User())
             {
-                user.ChooseFile(template).ChooseFile(goods).ChooseFile(suppliers).ChooseFolder(output);
+                // each list chosen twice, as a user who picked it again; then another suppliers list, written elsewhere
+                user.ChooseFile(template).ChooseFile(goods).ChooseFile(goods).ChooseFile(suppliers).ChooseFile(suppliers).ChooseFolder(output)
+                    .ChooseFile(otherSuppliers).ChooseFolder(otherOutput);
                 user.Click("button2");
                 user.Click("button3");
+                user.Click("button3");
+                user.Click("button4");
+                user.Click("button4");
+                user.Click("button1");
                 user.Click("button4");
                 user.Click("button1");
             }
 
             Assert.Equal(new[] { "HĐ Công ty A-B.docx", "Unknow (2).docx" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "HĐ Công ty C.docx" }, Directory.GetFiles(otherOutput).Select(Path.GetFileName));
             using (var document = Files.Open(Path.Combine(output, "HĐ Công ty A-B.docx")))
             {
                 Assert.Equal(new[] { "Hợp đồng số 12/2025/HĐ-BV ngày 01/12/2025", "Bên B: Công ty A, địa chỉ: Hà Nội", "Hết" }, document.Paragraphs());
                 var rows = document.MainDocumentPart.Document.Body.Elements<Table>().Single().Rows();
                 Assert.Equal(new[] { "STT", "Tên thuốc", "Tên hoạt chất", "Nồng độ, hàm lượng", "Đường dùng", "Dạng bào chế", "Nhóm thuốc", "Số đăng ký", "Cơ sở sản xuất - Nước sản xuất", "Đơn vị tính", "Số lượng", "Đơn giá trúng thầu", "Thành tiền" }, rows[0]);
-                Assert.Equal(new[] { "Amoxicillin|hoạt chất Amoxicillin|500mg|Uống|Viên nén|N1|VD-Amoxicillin|Công ty SX - Việt Nam|Viên|2000|3.000|6.000.000", "Paracetamol|hoạt chất Paracetamol|500mg|Uống|Viên nén|N1|VD-Paracetamol|Công ty SX - Việt Nam|Viên|100|1.250,5|125.050" },
-                    rows.Skip(1).Select(r => string.Join("|", r.Skip(1))).OrderBy(r => r));
-                Assert.Equal(new[] { "1", "2" }, rows.Skip(1).Select(r => r[0]));
+                Assert.Equal(new[] { "1|Paracetamol|hoạt chất Paracetamol|500mg|Uống|Viên nén|N1|VD-Paracetamol|Công ty SX - Việt Nam|Viên|100|1.250,5|125.050", "2|Amoxicillin|hoạt chất Amoxicillin|500mg|Uống|Viên nén|N1|VD-Amoxicillin|Công ty SX - Việt Nam|Viên|2000|3.000|6.000.000" },
+                    rows.Skip(1).Select(r => string.Join("|", r)));
             }
             using (var document = Files.Open(Path.Combine(output, "Unknow (2).docx")))
             {
@@ -65,6 +75,8 @@ namespace NhaCungCapDuoc.Tests
             row.CreateCell(1);
             row.CreateCell(2).SetCellValue("1250");
             row.CreateCell(3).SetCellValue(12.5);
+            row.CreateCell(4).SetCellFormula("D2*2");
+            XSSFFormulaEvaluator.EvaluateAllFormulaCells(sheet.Workbook);
 
             Assert.Equal(2, Excel.getIndex(header, "SO_LUONG "));
             Assert.Equal(-1, Excel.getIndex(header, "DON_GIA_THAU"));
@@ -75,6 +87,8 @@ namespace NhaCungCapDuoc.Tests
             Assert.Equal("12.5", Excel.getCellString(row, 3).Replace(',', '.'));
             Assert.Equal("", Excel.getCellString(row, 1));
             Assert.Equal(0, Excel.getCellNumber(row, 1));
+            Assert.Equal(25, Excel.getCellNumber(row, 4));
+            Assert.Equal("25", Excel.getCellString(row, 4));
         }
     }
 }
