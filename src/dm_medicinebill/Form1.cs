@@ -42,7 +42,7 @@ namespace NhaCungCapDuoc
             docs.Clear();
             names.Clear();
 
-            foreach (var item in keydictrieng)
+            foreach (var item in keydictchung)
             {
                 document.ReplaceInLine(item.Key, item.Value, true, true);
             }
@@ -55,7 +55,7 @@ namespace NhaCungCapDuoc
                 var doctemp = document.Clone();
                 var name = "";
                 var itemrow = sheet.GetRow(rowindex);
-                foreach (var item in keydictchung)
+                foreach (var item in keydictrieng)
                 {
                     switch (item.Key)
                     {
@@ -88,8 +88,8 @@ namespace NhaCungCapDuoc
                 }
             }
         }
-        Dictionary<string, int> keydictchung = new Dictionary<string, int>();
-        Dictionary<string, string> keydictrieng = new Dictionary<string, string>();
+        Dictionary<string, int> keydictrieng = new Dictionary<string, int>();
+        Dictionary<string, string> keydictchung = new Dictionary<string, string>();
         List<thuocthau> thuocs = new List<thuocthau>();
         Document addtable(Document doc, string nc)
         {
@@ -164,8 +164,8 @@ namespace NhaCungCapDuoc
 
             if (choose.ShowDialog() == DialogResult.OK)
             {
-                keydictchung.Clear();
                 keydictrieng.Clear();
+                keydictchung.Clear();
                 using (FileStream fs = new FileStream(choose.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     xssfwb = new XSSFWorkbook(fs);
@@ -174,7 +174,7 @@ namespace NhaCungCapDuoc
                     foreach (var itemkey in rowkey.Cells)
                     {
                         if (!string.IsNullOrWhiteSpace(itemkey.StringCellValue))
-                            keydictchung.Add(itemkey.StringCellValue, itemkey.ColumnIndex);
+                            keydictrieng.Add(itemkey.StringCellValue, itemkey.ColumnIndex);
                     }
                     sheet = xssfwb.GetSheetAt(1);
                     rowkey = sheet.GetRow(1);
@@ -183,7 +183,7 @@ namespace NhaCungCapDuoc
                     foreach (var itemkey in rowkey.Cells)
                     {
                         if (!string.IsNullOrWhiteSpace(itemkey.StringCellValue))
-                            keydictrieng.Add(itemkey.StringCellValue, Excel.getCellString(rowvalu, itemkey.ColumnIndex));
+                            keydictchung.Add(itemkey.StringCellValue, Excel.getCellString(rowvalu, itemkey.ColumnIndex));
                     }
                 }
             }
