@@ -255,8 +255,8 @@ namespace NhaCungCapDuoc
                     MessageBox.Show("Tháng Năm sai!!!");
                     return;
                 }
-                var cw = Api115.Gethtml($"{ConfigurationManager.AppSettings["api115"]}/nghiemthu?thang={thang}&nam={nam}");
-                var medicineinbills = JsonSerializer.Deserialize<List<cl_nghiemthu>>(cw);
+                var jsonnghiemthu = Api115.Gethtml($"{ConfigurationManager.AppSettings["api115"]}/nghiemthu?thang={thang}&nam={nam}");
+                var medicineinbills = JsonSerializer.Deserialize<List<cl_nghiemthu>>(jsonnghiemthu);
                 MessageBox.Show(medicineinbills.Count().ToString());
                 OpenFileDialog choose = new OpenFileDialog();
                 Document hndtemp = new Document();
@@ -276,10 +276,10 @@ namespace NhaCungCapDuoc
                     item.finish_thanhtien = item.finish_soluong * item.medicine_gia;
                     if (item.soquyetdinh.IndexOf('|') > -1)
                     {
-                        var quyetdinhqoque = medicineinbills.Where(x => x.soquyetdinh == item.soquyetdinh.Split('|')[0] && x.ngayhieuluc_to == item.ngayhieuluc_to && x.medicine_nhacungcapid == item.medicine_nhacungcapid);
-                        if (quyetdinhqoque.Any())
+                        var quyetdinhgoc = medicineinbills.Where(x => x.soquyetdinh == item.soquyetdinh.Split('|')[0] && x.ngayhieuluc_to == item.ngayhieuluc_to && x.medicine_nhacungcapid == item.medicine_nhacungcapid);
+                        if (quyetdinhgoc.Any())
                         {
-                            var first = quyetdinhqoque.First();
+                            var first = quyetdinhgoc.First();
                             nghiemthuf.Add(new cl_nghiemthu
                             {
                                 luyke = item.luyke,
@@ -315,12 +315,12 @@ namespace NhaCungCapDuoc
                             {
                                 string caugoci = $"{ConfigurationManager.AppSettings["api115"]}/traluyke?soquyetdinh={item.soquyetdinh.Split('|')[0]}&hieulucden={item.ngayhieuluc_to.ToString("yyyyMMdd")}&thang={thang}&nam={nam}";
                                 var httemp = Api115.Gethtml(caugoci);
-                                var trutoloi_qoque = JsonSerializer.Deserialize<List<cl_nghiemthu>>(httemp);
-                                if (trutoloi_qoque.Any())
+                                var traluykegoc = JsonSerializer.Deserialize<List<cl_nghiemthu>>(httemp);
+                                if (traluykegoc.Any())
                                 {
-                                    foreach (var item_trutoloi_qoque in trutoloi_qoque)
+                                    foreach (var itemgoc in traluykegoc)
                                     {
-                                        if(item_trutoloi_qoque.medicine_nhacungcapid == item.medicine_nhacungcapid)
+                                        if(itemgoc.medicine_nhacungcapid == item.medicine_nhacungcapid)
                                         {
                                             nghiemthuf.Add(new cl_nghiemthu
                                             {
@@ -333,11 +333,11 @@ namespace NhaCungCapDuoc
                                                 medicine_nhacungcapid = item.medicine_nhacungcapid,
                                             });
 
-                                            item.luyke = item_trutoloi_qoque.luyke;
-                                            item.tongthautheonha = item_trutoloi_qoque.tongthautheonha;
-                                            item.soquyetdinh = item_trutoloi_qoque.soquyetdinh;
-                                            item.ngayquyetdinh = item_trutoloi_qoque.ngayquyetdinh;
-                                            item.ngayhieuluc_from = item_trutoloi_qoque.ngayhieuluc_from;
+                                            item.luyke = itemgoc.luyke;
+                                            item.tongthautheonha = itemgoc.tongthautheonha;
+                                            item.soquyetdinh = itemgoc.soquyetdinh;
+                                            item.ngayquyetdinh = itemgoc.ngayquyetdinh;
+                                            item.ngayhieuluc_from = itemgoc.ngayhieuluc_from;
                                             break;
                                         }
                                     }
@@ -388,14 +388,14 @@ namespace NhaCungCapDuoc
                 {
                     var doctemp = hndtemp.Clone();
                     var filtergoc = medicineinbills.Where(x => x.medicine_nhacungcapid == item.medicine_nhacungcapid && x.soquyetdinh == item.soquyetdinh && x.ngayhieuluc_to == item.ngayhieuluc_to);
-                    var filad = nghiemthuf.Where(x => x.soquyetdinh.StartsWith(item.soquyetdinh+"|") && x.ngayhieuluc_to == item.ngayhieuluc_to && x.medicine_nhacungcapid == item.medicine_nhacungcapid);
+                    var filterphuluc = nghiemthuf.Where(x => x.soquyetdinh.StartsWith(item.soquyetdinh+"|") && x.ngayhieuluc_to == item.ngayhieuluc_to && x.medicine_nhacungcapid == item.medicine_nhacungcapid);
                     string vaphulucgoc = "";
                     string vaphulucgoc2 = "";
 
-                    foreach (var itemqoque in filad)
+                    foreach (var itemphuluc in filterphuluc)
                     {
                         vaphulucgoc2 = "(Và phụ lục)";
-                        var arrcon = itemqoque.soquyetdinh.Split('|');
+                        var arrcon = itemphuluc.soquyetdinh.Split('|');
                         string numberphuluc = "";
                         if(arrcon.Length > 2)
                         {
@@ -403,9 +403,9 @@ namespace NhaCungCapDuoc
                         }
                         else
                         {
-                            numberphuluc = itemqoque.soquyetdinh;
+                            numberphuluc = itemphuluc.soquyetdinh;
                         }
-                        vaphulucgoc += $"\n- Căn cứ phụ lục bổ sung hợp đồng số:{numberphuluc}/PLHĐ  ngày {itemqoque.ngayquyetdinh.Day} tháng {itemqoque.ngayquyetdinh.Month} năm {itemqoque.ngayquyetdinh.Year}";
+                        vaphulucgoc += $"\n- Căn cứ phụ lục bổ sung hợp đồng số:{numberphuluc}/PLHĐ  ngày {itemphuluc.ngayquyetdinh.Day} tháng {itemphuluc.ngayquyetdinh.Month} năm {itemphuluc.ngayquyetdinh.Year}";
                         
                     }
                     foreach (var phuluc in phulucpgs)
@@ -421,9 +421,9 @@ namespace NhaCungCapDuoc
                     }
 
                     var firstcandung = filtergoc.First();
-                    firstcandung.tongthautheonha += filad.Sum(x => x.tongthautheonha);
-                    var thanhtientamtheophuluctamtamtam = phulucpgs.Where(x => x.phuluctypeid == 1 && x.quyetdinh == item.soquyetdinh).Sum(x => x.thanhtien);
-                    firstcandung.luyke += filad.Sum(x => x.luyke) + thanhtientamtheophuluctamtamtam;
+                    firstcandung.tongthautheonha += filterphuluc.Sum(x => x.tongthautheonha);
+                    var thanhtientheophuluc = phulucpgs.Where(x => x.phuluctypeid == 1 && x.quyetdinh == item.soquyetdinh).Sum(x => x.thanhtien);
+                    firstcandung.luyke += filterphuluc.Sum(x => x.luyke) + thanhtientheophuluc;
                     var arr = firstcandung.medicine_nhacungcapghichu.Split('|');
                     if(arr.Length > 1)
                     {
@@ -439,10 +439,10 @@ namespace NhaCungCapDuoc
                         var sqltam = $"select sum(finish_soluong * medicine_gia) from tb_medicinebill bi, tb_medicinedata da where bi.medicinebillid = da.medicinebillid and medicine_nhacungcapid = {item.medicine_nhacungcapid} and dm_medicinebilltypeid = 7 and dm_medicinebillstatusid = 4 and quyetdinhtrungthau= @soquyetdinh and medicineinvoicedate >= '2024-06-01' and medicineinvoicedate < '{nam}-{thang}-01'";
                         try
                         {
-                            var test = sqlcontext.Query<double?>(sqltam, new { soquyetdinh = firstcandung.soquyetdinh });
-                            if (test.Any())
+                            var tongluyke = sqlcontext.Query<double?>(sqltam, new { soquyetdinh = firstcandung.soquyetdinh });
+                            if (tongluyke.Any())
                             {
-                                firstcandung.luyke = test.First() ?? 0;
+                                firstcandung.luyke = tongluyke.First() ?? 0;
                             }
                             else
                             {
@@ -490,7 +490,7 @@ namespace NhaCungCapDuoc
                         }
                     }
                     //table 1
-                    var test1 = filtergoc.GroupBy(x => new
+                    var hanghoa = filtergoc.GroupBy(x => new
                     {
                         x.medicinename,
                         x.medicine_hangsanxuatname,
@@ -519,7 +519,7 @@ namespace NhaCungCapDuoc
 
                     string[] Headertexts = new string[] { "STT", "Tên hàng hóa trúng thầu"
                     , "Cơ sở sản xuất - nước sản xuất", "ĐVT", "Số lượng", "Đơn giá trúng thầu", "Thành tiền (VNĐ)" };
-                    table.ResetCells(test1.Count() + 2, Headertexts.Length);
+                    table.ResetCells(hanghoa.Count() + 2, Headertexts.Length);
 
                     //Header Row 
                     TableRow FRow = table.Rows[0];
@@ -536,9 +536,9 @@ namespace NhaCungCapDuoc
                         TR.CharacterFormat.FontSize = 14;
                         TR.CharacterFormat.Bold = true;
                     }
-                    for (int r = 1; r < test1.Count() + 1; r++)
+                    for (int r = 1; r < hanghoa.Count() + 1; r++)
                     {
-                        var iteminbill = test1.ElementAt(r - 1);
+                        var iteminbill = hanghoa.ElementAt(r - 1);
 
                         string[] texts = new string[]{
                             r.ToString(),
@@ -561,8 +561,8 @@ namespace NhaCungCapDuoc
                         FRow.Height = 20;
                     }
 
-                    table.ApplyHorizontalMerge(test1.Count() + 1, 0, Headertexts.Count() - 2);
-                    FRow = table.Rows[test1.Count() + 1];
+                    table.ApplyHorizontalMerge(hanghoa.Count() + 1, 0, Headertexts.Count() - 2);
+                    FRow = table.Rows[hanghoa.Count() + 1];
                     Paragraph cell1 = FRow.Cells[0].AddParagraph();
                     var text_cell1 = cell1.AppendText("Tổng:");
                     text_cell1.CharacterFormat.FontName = "Times New Roman";
@@ -580,7 +580,7 @@ namespace NhaCungCapDuoc
                     body.ChildObjects.Insert(index, table);
 
                     //table 2
-                    var test2 = filtergoc.GroupBy(x => x.medicineinvoicecode).Select(x => new cl_nghiemthu
+                    var hoadon = filtergoc.GroupBy(x => x.medicineinvoicecode).Select(x => new cl_nghiemthu
                     {
                         medicineinvoicecode = x.First().medicineinvoicecode,
                         medicineinvoicedate = x.First().medicineinvoicedate,
@@ -599,7 +599,7 @@ namespace NhaCungCapDuoc
 
                     Headertexts = new string[] { "STT", "Số hóa đơn", "Ngày hóa đơn", "Thành tiền"
                      };
-                    table.ResetCells(test2.Count() + 2, Headertexts.Length);
+                    table.ResetCells(hoadon.Count() + 2, Headertexts.Length);
 
                     //Header Row 
                     FRow = table.Rows[0];
@@ -616,9 +616,9 @@ namespace NhaCungCapDuoc
                         TR.CharacterFormat.FontSize = 14;
                         TR.CharacterFormat.Bold = true;
                     }
-                    for (int r = 1; r < test2.Count() + 1; r++)
+                    for (int r = 1; r < hoadon.Count() + 1; r++)
                     {
-                        var iteminbill = test2.ElementAt(r - 1);
+                        var iteminbill = hoadon.ElementAt(r - 1);
 
                         string[] texts = new string[]{
                                 r.ToString(),
@@ -640,8 +640,8 @@ namespace NhaCungCapDuoc
                         FRow.Height = 20;
                     }
 
-                    table.ApplyHorizontalMerge(test2.Count() + 1, 0, Headertexts.Count() - 2);
-                    FRow = table.Rows[test2.Count() + 1];
+                    table.ApplyHorizontalMerge(hoadon.Count() + 1, 0, Headertexts.Count() - 2);
+                    FRow = table.Rows[hoadon.Count() + 1];
                     cell1 = FRow.Cells[0].AddParagraph();
                     text_cell1 = cell1.AppendText("Tổng:");
                     text_cell1.CharacterFormat.FontName = "Times New Roman";
@@ -661,8 +661,8 @@ namespace NhaCungCapDuoc
 
                     //đổi bảng
                     var cacbang = new double[] { 7.4, 19, 25.7, 8, 9, 13.2, 17.2 };
-                    var coutntable = doctemp.Sections[0].Tables.Count;
-                    for (int i = 0; i < coutntable; i++)
+                    var counttable = doctemp.Sections[0].Tables.Count;
+                    for (int i = 0; i < counttable; i++)
                     {
                         if (doctemp.Sections[0].Tables[i].FirstRow.Cells.Count == cacbang.Length)
                         {
@@ -674,7 +674,7 @@ namespace NhaCungCapDuoc
                         }
                     }
                     var cacbang2 = new double[] { 15, 28, 21, 26, };
-                    for (int i = 0; i < coutntable; i++)
+                    for (int i = 0; i < counttable; i++)
                     {
                         if (doctemp.Sections[0].Tables[i].FirstRow.Cells.Count == cacbang2.Length)
                         {
