@@ -1,6 +1,4 @@
 using System;
-using NPOI.XSSF.UserModel;
-using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 
 namespace NhaCungCapDuoc

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.Json;
 using System.Windows.Forms;
 using Dapper;
-using NhaCungCapDuoc;
 using NPOI.XSSF.UserModel;
 using Npgsql;
 using Spire.Doc;
@@ -72,7 +71,7 @@ namespace NhaCungCapDuoc
                     }
                 }
                 if (name == ".docx")
-                    name = $"Unknow ({(rowindex - 1).ToString()}).docx";
+                    name = $"Unknow ({rowindex - 1}).docx";
                 names.Add(name);
                 docs.Add(string.IsNullOrWhiteSpace(mancc) ? doctemp : addtable(doctemp, mancc));
             }
@@ -191,8 +190,6 @@ namespace NhaCungCapDuoc
 
         private void button3_Click(object sender, EventArgs e)
         {
-            Dictionary<string, int> doctam = new Dictionary<string, int>();
-
             OpenFileDialog choose = new OpenFileDialog();
 
             if (choose.ShowDialog() == DialogResult.OK)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Npgsql;
 using System.Data;
 using Dapper;
-using RestSharp;
 
 namespace NhaCungCapDuoc
 {
