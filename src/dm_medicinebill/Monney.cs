@@ -20,7 +20,7 @@ namespace NhaCungCapDuoc
 
             string[] hauTo = new string[] { "", " nghìn", " triệu", " tỷ" };
             var so = input;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < hauTo.Length; i++)
             {
                 so = input % 1000;
                 if (so > 0)
@@ -42,7 +42,7 @@ namespace NhaCungCapDuoc
             string chu = "";
             string[] hauTo = new string[] { "", " nghìn", " triệu", " tỷ" };
             var so = input;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < hauTo.Length; i++)
             {
                 so = input % 1000;
                 if (so > 0)
@@ -59,7 +59,7 @@ namespace NhaCungCapDuoc
         {
             string[] sohauto = new string[] { "", " mươi", " trăm" };
             string chuso = "";
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < sohauto.Length; i++)
             {
                 var chu = input % 10;
                 if (chu != 0)
