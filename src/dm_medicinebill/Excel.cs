@@ -7,19 +7,19 @@ namespace NhaCungCapDuoc
     {
         public static int getIndex(IRow row, string name)
         {
-            foreach (ICell cells in row.Cells)
+            foreach (ICell cell in row.Cells)
             {
                 string value = "";
-                switch (cells.CellType)
+                switch (cell.CellType)
                 {
                     case CellType.Blank:
                         value = "";
                         break;
                     case CellType.Numeric:
-                        value = cells.NumericCellValue.ToString();
+                        value = cell.NumericCellValue.ToString();
                         break;
                     case CellType.String:
-                        value = cells.StringCellValue;
+                        value = cell.StringCellValue;
                         break;
                     case CellType.Error:
                         value = "";
@@ -33,7 +33,7 @@ namespace NhaCungCapDuoc
                 }
                 if (value == name.Trim())
                 {
-                    return cells.ColumnIndex;
+                    return cell.ColumnIndex;
                 }
             }
             return -1;
@@ -56,18 +56,18 @@ namespace NhaCungCapDuoc
         }
         public static string getCellString(IRow row, int index)
         {
-            foreach (ICell cells in row.Cells)
+            foreach (ICell cell in row.Cells)
             {
-                if (cells.ColumnIndex == index)
+                if (cell.ColumnIndex == index)
                 {
-                    switch (cells.CellType == CellType.Formula ? cells.CachedFormulaResultType : cells.CellType)
+                    switch (cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType)
                     {
                         case CellType.Blank:
                             return "";
                         case CellType.Numeric:
-                            return cells.NumericCellValue.ToString();
+                            return cell.NumericCellValue.ToString();
                         case CellType.String:
-                            return cells.StringCellValue;
+                            return cell.StringCellValue;
                         case CellType.Error:
                             return "";
                         case CellType.Unknown:
@@ -81,18 +81,18 @@ namespace NhaCungCapDuoc
         }
         public static double getCellNumber(IRow row, int index)
         {
-            foreach (ICell cells in row.Cells)
+            foreach (ICell cell in row.Cells)
             {
-                if (cells.ColumnIndex == index)
+                if (cell.ColumnIndex == index)
                 {
-                    switch (cells.CellType == CellType.Formula ? cells.CachedFormulaResultType : cells.CellType)
+                    switch (cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType)
                     {
                         case CellType.Blank:
                             return 0;
                         case CellType.Numeric:
-                            return cells.NumericCellValue;
+                            return cell.NumericCellValue;
                         case CellType.String:
-                            if (double.TryParse(cells.StringCellValue, out double numb))
+                            if (double.TryParse(cell.StringCellValue, out double numb))
                                 return numb;
                             else
                                 return 0;

@@ -18,7 +18,7 @@ namespace NhaCungCapDuoc
         {
             connectDB = new NpgsqlConnection(connectString);
         }
-        public static bool query<T>(string sqlquerry, out IEnumerable<T> dataReturn, object data = null)
+        public static bool query<T>(string sql, out IEnumerable<T> dataReturn, object data = null)
         {
             int ketnoi = 0;
             do
@@ -27,11 +27,11 @@ namespace NhaCungCapDuoc
                 {
                     if (data == null)
                     {
-                        dataReturn = connectDB.Query<T>(sqlquerry);
+                        dataReturn = connectDB.Query<T>(sql);
                     }
                     else
                     {
-                        dataReturn = connectDB.Query<T>(sqlquerry, data);
+                        dataReturn = connectDB.Query<T>(sql, data);
                     }
                     return true;
                 }

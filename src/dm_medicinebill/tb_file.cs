@@ -46,10 +46,10 @@ namespace NhaCungCapDuoc
         }
         public static IEnumerable<tb_file> getall()
         {
-            var commansql = "select * from tb_filetype it join LATERAL (SELECT * FROM tb_file bd  WHERE it.filetypeid = bd.filetypeid  ORDER BY bd.fileid DESC LIMIT 1) as er  on true;";
-            if (dcDuoc.query(commansql, out IEnumerable<tb_file> dvy))
+            var CommandSql = "select * from tb_filetype it join LATERAL (SELECT * FROM tb_file bd  WHERE it.filetypeid = bd.filetypeid  ORDER BY bd.fileid DESC LIMIT 1) as er  on true;";
+            if (dcDuoc.query(CommandSql, out IEnumerable<tb_file> result))
             {
-                return dvy;
+                return result;
             }
             return Enumerable.Empty<tb_file>();
         }
