@@ -177,12 +177,12 @@ namespace NhaCungCapDuoc
                     }
                     sheet = xssfwb.GetSheetAt(1);
                     rowkey = sheet.GetRow(1);
-                    var rowvalu = sheet.GetRow(2);
+                    var rowvalue = sheet.GetRow(2);
 
                     foreach (var itemkey in rowkey.Cells)
                     {
                         if (!string.IsNullOrWhiteSpace(itemkey.StringCellValue))
-                            keydictchung.Add(itemkey.StringCellValue, Excel.getCellString(rowvalu, itemkey.ColumnIndex));
+                            keydictchung.Add(itemkey.StringCellValue, Excel.getCellString(rowvalue, itemkey.ColumnIndex));
                     }
                 }
             }
